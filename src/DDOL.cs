@@ -1,0 +1,61 @@
+using UnityEngine;
+
+/// <summary>
+/// Marks the listed objects to survive scene loads and loads scene 2 after a short delay.
+/// </summary>
+public class DDOL : MonoBehaviour
+{
+    [SerializeField] private GameObject[] GO;
+    int r = 2;
+    void Start()
+    {
+        foreach (var mGO in GO)
+        DontDestroyOnLoad(mGO);
+    }
+    void Update()
+    {
+        // r = 2 counts two Update frames before loading, then becomes -1 so the load runs once.
+        if (r > 0)
+        {
+            r--;
+        }
+        else if (r == 0) { 
+            LoadLVL(2);
+            r--;
+        }
+    }
+    void LoadLVL(int lvl)
+    {
+
+        Time.timeScale = 1;
+        Application.LoadLevel(lvl);
+        r = -1;
+        // A saved position is applied only when both coordinates are nonzero, so a saved x or y of
+        // 0 is skipped.
+        if (Global.x != 0 && Global.y != 0)
+        {
+            LoadPosition0();
+        }
+    }
+    public static void LoadLVL0(int lvl)
+    {
+        // Needs a scene object named exactly DDOL with this component.
+        DDOL tmp = GameObject.Find("DDOL").GetComponent<DDOL>();
+        tmp.LoadLVL(lvl);
+    }
+    void LoadPosition()
+    {
+        GameObject Player = GameObject.FindWithTag("Player");
+        Player.transform.position = new Vector3(Global.x, Global.y, Player.transform.position.z);
+        // The saved position is cleared after use so it is not applied again.
+        Global.x = 0;
+        Global.y = 0;
+        Zark.HPSet0(Global.health);
+        Time.timeScale = 1;
+    }
+    public static void LoadPosition0()
+    {
+        DDOL tmp = GameObject.Find("DDOL").GetComponent<DDOL>();
+        tmp.LoadPosition();
+    }
+}

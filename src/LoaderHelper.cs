@@ -1,0 +1,48 @@
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+public class LoaderHelper : MonoBehaviour
+{
+    int i;
+    void Start()
+    {
+        DontDestroyOnLoad(gameObject);
+    }
+
+    void Update()
+    {
+        if (i > 0 && Application.loadedLevel == 1)
+        {
+            DDOL.LoadLVL0(i);
+            i = 0;
+        }
+    }
+
+    public static void HelpLoad0(int lvl)
+    {
+        LoaderHelper tester = GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>();
+        tester.HelpLoad(lvl);
+    }
+
+    void HelpLoad(int lvl)
+    {
+        try
+        {
+            ObjectsDestroyer.DestroyGObjects0();
+        }
+        catch {}
+        Application.LoadLevel(1);
+        i = lvl;
+    }
+
+    public static void HelpDestroy0()
+    {
+        LoaderHelper tester = GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>();
+        tester.HelpDestroy();
+    }
+
+    void HelpDestroy()
+    {
+        Destroy(gameObject);
+    }
+}
