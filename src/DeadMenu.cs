@@ -12,13 +12,13 @@ public class DeadMenu : Menu
     public void Respawn()
     {
         try {
-            // Reading the position throws if player is destroyed, so the catch path re-toggles the
-            // object and respawns with false.
+            // A dead hero is inactive and not found, so the catch path re-toggles the object and
+            // respawns with false. The Zark hero is respawned where the Player one is not found.
             x = player.transform.position.x;
-                Player.Respawn0(true);
+                try { Player.Respawn0(true); } catch { Zark.Respawn0(true); }
         } catch { 
                 player.SetActive(!player.activeSelf);
-                Player.Respawn0(false);
+                try { Player.Respawn0(false); } catch { Zark.Respawn0(false); }
         }
         
         // The scene to reload is the one that is open now.
