@@ -274,7 +274,7 @@ public class Boss0 : MonoBehaviour
             }
             if ( IsPlayer && timerA <= 0 )
             {
-                attacked = false;
+                attacked = true;
                 timerA = 2;
             }
             else if ( !IsPlayer && timerA > 0 )
