@@ -70,7 +70,7 @@ public static class Scenes
         GameObject manager = Make("DialogueManager", 0, 0, dialogue.transform);
         manager.AddComponent<DialogueManager>().With("nameText", Label("Name", box.transform)).With("dialogueText", Label("Text", box.transform))
             .With("DialogueInterface", box).With("animator", manager.AddComponent<Animator>()
-                .AddState("Closed").AddState("Open", 0, null, new DialogueInterfaceActivate())
+                .AddState("Closed", 0, null, new DialogueInterfaceActivate()).AddState("Open", 0, null, new DialogueInterfaceActivate())
                 .AddTransition("Closed", "IsOpen", true, "Open").AddTransition("Open", "IsOpen", false, "Closed"));
 
         GameObject hero = Make(pone ? "Pone_0" : "Zark", x, y, null, "Player", Hero);

@@ -60,7 +60,7 @@ public class BossTests : World
     [Fact]
     public void FirstBossRoomRunsItsHazardsWithTheHeroInsideUntilABossButtonEmptiesIt()
     {
-        GameObject hero = OldHero(0, 1);
+        GameObject hero = OldHero(0, 1).gameObject;
         Ground(-10, 0, 20);
         GameObject camera = Make("Main Camera", 0, 4);
         Camera view = camera.AddComponent<Camera>();
@@ -108,7 +108,7 @@ public class BossTests : World
     [Fact]
     public void FirstBossRoomStartsPressesFourSecondsApartAndStopsWhenTheHeroWalksOut()
     {
-        GameObject hero = OldHero(0, 1);
+        GameObject hero = OldHero(0, 1).gameObject;
         Ground(-10, 0, 40);
         Global.CameraType = 2;
         GameObject camera = Make("Main Camera", 0, 4);
@@ -192,19 +192,6 @@ public class BossTests : World
     {
         Object.Instantiate(shot, target.transform.position, Quaternion.identity);
         Engine.Frames(2);
-    }
-
-    /// <summary>The older hero as the boss room looks him up: "Player", tag Player, with the lives bars his Start needs.</summary>
-    static GameObject OldHero(float x, float y)
-    {
-        Bar("LivesBar", 10).AddComponent<LivesBar>();
-        Bar("LivesBarEmpty", 10).AddComponent<LivesBarEmpty>();
-        GameObject hero = Make("Player", x, y, null, "Player", Scenes.Hero);
-        hero.AddComponent<Rigidbody2D>();
-        Scenes.Box(hero, 1, 2);
-        hero.AddComponent<Animator>();
-        hero.AddComponent<Player>().With("AudSour", hero.AddComponent<AudioSource>());
-        return hero;
     }
 
     /// <summary>A spike press resting at its one point.</summary>

@@ -25,7 +25,7 @@ public class DialogueTests : World
         Assert.Equal("He", manager.dialogueText.text);
         Assert.True(zark.MovingLock);
         Assert.False(mark.GetBool("IsActive"));
-        Assert.False(manager.DialogueInterface.activeSelf);
+        Assert.True(manager.DialogueInterface.activeSelf);
 
         Engine.Frames(55);
         Assert.Equal("Hello", manager.dialogueText.text);
@@ -40,14 +40,6 @@ public class DialogueTests : World
         Assert.Equal("The bridge is out", manager.dialogueText.text);
         Assert.False(manager.animator.GetBool("IsOpen"));
         Assert.False(zark.MovingLock);
-        Assert.True(manager.DialogueInterface.activeSelf); // toggled as the animator left "Open"
-    }
-
-    static void Press(KeyCode key)
-    {
-        Engine.Hold(key);
-        Engine.Frame();
-        Engine.Hold();
-        Engine.Frame();
+        Assert.False(manager.DialogueInterface.activeSelf);
     }
 }

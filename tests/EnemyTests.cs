@@ -25,7 +25,7 @@ public class EnemyTests : World
     public void Enemy0OldChargesThePlayerInItsCirclesAndHurtsHim()
     {
         Ground(-20, 0, 40);
-        Player player = HazardTests.OldHero(3, 1);
+        Player player = OldHero(3, 1);
         GameObject enemy = Body("Enemy0_Old", 0);
         enemy.AddComponent<Enemy0_Old>().With("PlayerChecks", Check(enemy, 2.5f, 0)).With("PlayerDChecks", Check(enemy, 0.6f, 0))
             .With("GroundChecks", Check(enemy, 0, -1)).With("GroundCornerChecks", Check(enemy, 0.8f, -1))
@@ -138,7 +138,7 @@ public class EnemyTests : World
     public void EnemiesChecksFindTheHeroTheGroundTheLedgeAndAMovingPlatform()
     {
         Ground(-10, 0, 10);
-        Player player = HazardTests.OldHero(-5, 1);
+        Player player = OldHero(-5, 1);
         GameObject platform = Make("Platform", 2, -0.5f, null, "MovingPlatform", Scenes.Ground);
         Scenes.Box(platform, 2, 1);
         Rigidbody2D platformBody = platform.AddComponent<Rigidbody2D>();

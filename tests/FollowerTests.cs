@@ -7,20 +7,7 @@ public class FollowerTests : World
     [Theory, InlineData(false), InlineData(true)]
     public void LivesBarsShowTheHerosLivesAndMaxLives(bool older)
     {
-        if (older)
-        {
-            GameObject hud = Make("HUD");
-            foreach (string bar in new[] { "LivesBar", "LivesBarEmpty" })
-            {
-                GameObject b = Make(bar, 0, 0, hud.transform);
-                for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, b.transform);
-                if (bar == "LivesBar") b.AddComponent<LivesBar>(); else b.AddComponent<LivesBarEmpty>();
-            }
-            GameObject player = Make("Player", 0, 1, null, "Player");
-            player.AddComponent<Rigidbody2D>();
-            player.AddComponent<Animator>();
-            player.AddComponent<Player>().With("maxlives", 6).With("AudSour", player.AddComponent<AudioSource>());
-        }
+        if (older) OldHero(0, 1).With("maxlives", 6);
         else Scenes.MakeHero(0, 1).With("maxlives", 6);
         Ground(-5, 0, 10);
 
@@ -177,13 +164,5 @@ public class FollowerTests : World
     {
         Transform hearts = GameObject.Find(bar).transform;
         return Enumerable.Range(0, hearts.childCount).Count(i => hearts.GetChild(i).gameObject.activeSelf);
-    }
-
-    static void Press(KeyCode key)
-    {
-        Engine.Hold(key);
-        Engine.Frame();
-        Engine.Hold();
-        Engine.Frame();
     }
 }

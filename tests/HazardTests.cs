@@ -175,25 +175,6 @@ public class HazardTests : World
         Assert.Equal(1, mover.transform.position.y);
     }
 
-    /// <summary>The older hero as his scene has him: named and tagged Player, with the lives bars, dead menu and dialogue his Start and Die use.</summary>
-    internal static Player OldHero(float x, float y)
-    {
-        GameObject hero = Make("Player", x, y, null, "Player", Scenes.Hero);
-        foreach (string bar in new[] { "LivesBar", "LivesBarEmpty" })
-        {
-            GameObject b = Make(bar);
-            for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, b.transform);
-            if (bar == "LivesBar") b.AddComponent<LivesBar>(); else b.AddComponent<LivesBarEmpty>();
-        }
-        GameObject deadMenu = Make("DeadMenu");
-        deadMenu.SetActive(false);
-        hero.AddComponent<Rigidbody2D>();
-        Scenes.Box(hero, 1, 2);
-        hero.AddComponent<Animator>();
-        return hero.AddComponent<Player>().With("AudSour", hero.AddComponent<AudioSource>()).With("deadMenu", deadMenu).With("Dialogue", Make("Dialogue"))
-            .With("GroundChecks", new[] { Make("GroundCheck", 0, -1, hero.transform).transform }).With("whatIsGround", 1 << Scenes.Ground);
-    }
-
     /// <summary>Zark, or the older hero, standing at x on a floor from -10 to 10.</summary>
     GameObject Hero(bool older, float x)
     {

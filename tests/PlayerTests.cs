@@ -7,7 +7,7 @@ public class PlayerTests : World
     public void PlayerWalksJumpsAndTakesBMFormOnlyOnTheGround()
     {
         Ground(-50, 0, 100);
-        Player player = MakePlayer();
+        Player player = OldHero(0, 1);
         Transform hero = player.transform;
         Engine.Hold(KeyCode.D);
         Engine.Frames(20);
@@ -32,7 +32,7 @@ public class PlayerTests : World
     public void BMAttackDestroysEnemiesInRangeAndTheNextWaitsForAttackExit()
     {
         Ground(-50, 0, 100);
-        Player player = MakePlayer();
+        Player player = OldHero(0, 1);
         player.GetComponent<Animator>().AddState("Idle").AddState("BMIdle")
             .AddState("BMAttack1", 0.3f, "BMIdle", new AttackExit()).AddState("BMAttack2", 0.3f, "BMIdle", new AttackExit());
         GameObject first = Enemy(1.5f), far = Enemy(5);
@@ -57,7 +57,7 @@ public class PlayerTests : World
     public void PlayerIsHurtBySawsOncePerWindowAndDiesAtNoLives()
     {
         Ground(-50, 0, 100);
-        Player player = MakePlayer();
+        Player player = OldHero(0, 1);
         Saw(3, 1);
         Saw(6, 1);
         Saw(32, 3);
@@ -77,7 +77,7 @@ public class PlayerTests : World
     public void HeartsHealOneButNotPastMaxAndLavaKillsThePlayer()
     {
         Ground(-50, 0, 100);
-        Player player = MakePlayer();
+        Player player = OldHero(0, 1);
         GameObject first = Heart(3), second = Heart(6);
         GameObject lava = Make("Lava", 10, 1);
         Scenes.Box(lava, 1, 1, true);
@@ -96,32 +96,6 @@ public class PlayerTests : World
         Assert.Equal(0, player.Lives);
         Assert.NotNull(GameObject.FindWithTag("DeadMenu"));
         Assert.False(player.gameObject.activeSelf);
-    }
-
-    /// <summary>The older hero as a scene has him: lives bars, a hidden dead menu, checks as children.</summary>
-    static Player MakePlayer()
-    {
-        foreach (string name in new[] { "LivesBar", "LivesBarEmpty" })
-        {
-            GameObject bar = Make(name);
-            for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, bar.transform);
-            if (name == "LivesBar") bar.AddComponent<LivesBar>(); else bar.AddComponent<LivesBarEmpty>();
-        }
-        GameObject deadMenu = Make("DeadMenu", 0, 0, null, "DeadMenu");
-        deadMenu.SetActive(false);
-        GameObject hero = Make("Player", 0, 1, null, "Player", Scenes.Hero);
-        hero.AddComponent<Rigidbody2D>();
-        Scenes.Box(hero, 1, 2);
-        hero.AddComponent<Animator>();
-        Player player = hero.AddComponent<Player>().With("deadMenu", deadMenu).With("Dialogue", Make("Dialogue", 0, 0, null, "Dialogue"))
-            .With("GroundChecks", new[] { Make("GroundCheck", 0, -1, hero.transform).transform })
-            .With("WallChecks", new[] { Make("WallCheck", 0.6f, 0, hero.transform).transform })
-            .With("PlayerAttackChecks", new[] { Make("AttackCheck", 1, 0, hero.transform).transform })
-            .With("whatIsGround", 1 << Scenes.Ground).With("whatIsWall", 1 << Scenes.Ground).With("whatIsEnemy", 1 << Scenes.Enemy)
-            .With("AudSour", hero.AddComponent<AudioSource>()).With("BMActivate", true)
-            .With("Bullet_Particle_Cluster", Engine.Prefab(Make("Particles")).transform);
-        hero.AddComponent<PlayerKeyboardController>();
-        return player;
     }
 
     static GameObject Enemy(float x)
@@ -147,12 +121,4 @@ public class PlayerTests : World
     }
 
     static bool IsIn(Player player, string state) => player.GetComponent<Animator>().GetCurrentAnimatorStateInfo(0).IsName(state);
-
-    static void Press(KeyCode key)
-    {
-        Engine.Hold(key);
-        Engine.Frame();
-        Engine.Hold();
-        Engine.Frame();
-    }
 }

@@ -190,14 +190,6 @@ public class ZarkTests : World
         return enemy;
     }
 
-    static void Press(KeyCode key)
-    {
-        Engine.Hold(key);
-        Engine.Frame();
-        Engine.Hold();
-        Engine.Frame();
-    }
-
     /// <summary>Taps Space and returns how much the upward speed changed in that frame.</summary>
     static float Rise(Rigidbody2D body)
     {
