@@ -17,7 +17,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroy = new List<Object>();
         static readonly Dictionary<int, Action> scenes = new Dictionary<int, Action>();
         static readonly Dictionary<(Type, string), MethodInfo> messageCache = new Dictionary<(Type, string), MethodInfo>();
-        static int pendingLevel = -1, created;
+        static int pendingLevel = -1;
         static bool building;
         static double fixedSteps;
 
@@ -120,7 +120,7 @@ namespace UnityEngine
 
         internal static void LoadLevel(int index) => pendingLevel = index;
 
-        internal static int Register(GameObject go) { objects.Add(go); return created++; }
+        internal static void Register(GameObject go) => objects.Add(go);
 
         /// <summary>Objects of the scene that are active, in the order they were made.</summary>
         internal static IEnumerable<GameObject> Live()

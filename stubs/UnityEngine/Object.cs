@@ -98,7 +98,6 @@ namespace UnityEngine
     {
         [NonSerialized] internal readonly List<Component> components = new List<Component>();
         [NonSerialized] internal bool isPrefab, dontDestroyOnLoad;
-        [NonSerialized] internal readonly int order;
         bool active = true;
 
         public string tag = "Untagged";
@@ -108,7 +107,7 @@ namespace UnityEngine
         {
             this.name = name;
             transform = Engine.Attach<Transform>(this, false);
-            order = Engine.Register(this);
+            Engine.Register(this);
         }
 
         public Transform transform { get; }

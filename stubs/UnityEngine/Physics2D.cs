@@ -126,8 +126,6 @@ namespace UnityEngine
     public struct RaycastHit2D
     {
         public Collider2D collider;
-        public Vector2 point;
-        public float distance;
     }
 
     public static class Physics2D
@@ -151,7 +149,7 @@ namespace UnityEngine
             foreach (Collider2D c in Colliders())
             {
                 float t = c.EntryDistance(origin, dir);
-                if (t >= 0 && t <= best) { best = t; hit = new RaycastHit2D { collider = c, point = origin + dir * t, distance = t }; }
+                if (t >= 0 && t <= best) { best = t; hit = new RaycastHit2D { collider = c }; }
             }
             return hit;
         }
