@@ -51,16 +51,22 @@ public static class Scenes
             .With("Accept", Clip("Accept")).With("Decline", Clip("Decline")).With("AudSour", menu.AddComponent<AudioSource>());
     }
 
+    /// <summary>LivesBar and LivesBarEmpty with ten hearts each, as a hero's Start looks them up.</summary>
+    public static void LivesBars(Transform parent)
+    {
+        foreach (string bar in new[] { "LivesBar", "LivesBarEmpty" })
+        {
+            GameObject b = Make(bar, 0, 0, parent);
+            for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, b.transform);
+            if (bar == "LivesBar") b.AddComponent<LivesBar>(); else b.AddComponent<LivesBarEmpty>();
+        }
+    }
+
     /// <summary>The hero Zark (or Pone) with what his Start looks up: lives bars, health slider, dead menu and dialogue.</summary>
     public static Zark MakeHero(float x, float y, bool pone = false)
     {
         GameObject hud = Make("HUD", 0, 0);
-        foreach (string bar in new[] { "LivesBar", "LivesBarEmpty" })
-        {
-            GameObject b = Make(bar, 0, 0, hud.transform);
-            for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, b.transform);
-            if (bar == "LivesBar") b.AddComponent<LivesBar>(); else b.AddComponent<LivesBarEmpty>();
-        }
+        LivesBars(hud.transform);
         GameObject health = Make("HealthSlider", 0, 0, hud.transform);
         health.SetActive(false);
         Make("DeadMenu", 0, 0, hud.transform, "DeadMenu");

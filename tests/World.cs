@@ -54,12 +54,7 @@ public abstract class World : IDisposable
     /// <summary>The older hero as his scene has him: named and tagged Player, with his checks, keys and the lives bars, dead menu and dialogue his Start and Die use.</summary>
     protected static Player OldHero(float x, float y)
     {
-        foreach (string name in new[] { "LivesBar", "LivesBarEmpty" })
-        {
-            GameObject bar = Make(name);
-            for (int i = 0; i < 10; i++) Make("Heart" + i, i, 0, bar.transform);
-            if (name == "LivesBar") bar.AddComponent<LivesBar>(); else bar.AddComponent<LivesBarEmpty>();
-        }
+        Scenes.LivesBars(null);
         GameObject deadMenu = Make("DeadMenu", 0, 0, null, "DeadMenu");
         deadMenu.SetActive(false);
         GameObject hero = Make("Player", x, y, null, "Player", Scenes.Hero);

@@ -177,7 +177,7 @@ namespace UnityEngine
                 {
                     Collider2D a = colliders[i], b = colliders[j];
                     Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
-                    if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && (ra != rb || ra == null) && a.gameObject != b.gameObject && a.Touches(b))
+                    if ((a.isTrigger || b.isTrigger) && (ra != null || rb != null) && ra != rb && a.gameObject != b.gameObject && a.Touches(b))
                         now.Add((a, b));
                 }
             foreach ((Collider2D a, Collider2D b) in now)
