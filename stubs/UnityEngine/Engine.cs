@@ -192,12 +192,12 @@ namespace UnityEngine
         {
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(Members))
-                    if (!f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Assembly == typeof(Engine).Assembly))
+                    if (!f.IsInitOnly && !f.IsDefined(typeof(NonSerializedAttribute), false) && (f.IsPublic || f.IsDefined(typeof(SerializeField), false) || t.Assembly == typeof(Engine).Assembly))
                         yield return f;
         }
 
         static bool IsSerializableClass(Type t) =>
-            t.IsClass && t.IsSerializable && !typeof(Object).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
+            t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && !typeof(Object).IsAssignableFrom(t) && !(t.Namespace ?? "").StartsWith("System");
 
         /// <summary>Unset serialized fields become empty arrays and lists, "" and new serializable objects, as the engine's serializer leaves them.</summary>
         static void FillDefaults(object target, int depth)
