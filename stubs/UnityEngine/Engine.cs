@@ -156,7 +156,6 @@ namespace UnityEngine
         /// <summary>Sends a message with one argument to the awake behaviours of an active object.</summary>
         internal static void Send(GameObject go, string message, object argument)
         {
-            if (!go.InScene || !go.activeInHierarchy) return;
             foreach (MonoBehaviour mb in go.components.OfType<MonoBehaviour>().ToList())
                 if (mb.awoken && Runs(mb)) Invoke(mb, message, argument);
         }
@@ -233,8 +232,8 @@ namespace UnityEngine
                     f.SetValue(to, CloneValue(f.GetValue(from), map, 0));
             copy.transform.localPosition = position;
             copy.transform.rotation = rotation;
-            if (!building && copy.activeInHierarchy)
-                foreach (Transform t in Tree(copy.transform).ToList()) if (t.gameObject.activeInHierarchy) AwakeObject(t.gameObject);
+            if (!building)
+                foreach (Transform t in Tree(copy.transform).ToList()) AwakeObject(t.gameObject);
             return (Object)map[original];
         }
 
