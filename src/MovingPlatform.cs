@@ -114,7 +114,7 @@ public class MovingPlatform : MonoBehaviour
                         D++;
                     }
                 }
-                else if (_platformMode == PlatformMode.WithBack || _platformMode == PlatformMode.WithTimer)
+                else if (_platformMode == PlatformMode.WithBack || _platformMode == PlatformMode.WithTimer || _platformMode == PlatformMode.Once)
                 {
                     IsEnd = true;
                     if (_platformMode == PlatformMode.WithTimer)

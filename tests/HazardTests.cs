@@ -142,11 +142,15 @@ public class HazardTests : World
         Near(withBack, 6, 1);
         Near(withTimer, 6, 12.7f);
         Near(loop, 4.1f, 21.9f);
-        Near(once, 6, 33);
+        Near(once, 6, 31); // turned back at its last point
         Engine.Frames(275);
         Near(withTimer, 5.4f, 10.2f); // left the last point after its 5 s
         Near(loop, 1.7f, 20.8f);
-        Near(once, 6, 33);
+        Near(once, 0, 30);
+        Vector3 stop = once.transform.position;
+        Engine.Frames(50);
+        Assert.Equal(stop, once.transform.position); // stopped at its first point
+        Assert.Equal(0, once.GetComponent<Rigidbody2D>().velocity.x);
     }
 
     [Fact]
