@@ -55,9 +55,13 @@ public class NPC_Base : MonoBehaviour
             {
                 if (PlayerScript.GetDialogue && TimerS <= 0 && ElementsInDialogue != 0)
                 {
+                    // A Z pressed mid-line only finishes that line, so only a Z that shows a new line counts.
+                    if (FindObjectOfType<DialogueManager>().IsSentenceFinished)
+                    {
+                        ElementsInDialogue--;
+                    }
                     dialogueTrigger.DisplayNextSentenseInDialogue();
                     TimerS = SetTimer;
-                    ElementsInDialogue--;
 
                     if (ElementsInDialogue == 0)
                     {

@@ -35,9 +35,14 @@ public class DialogueTests : World
         Assert.NotEqual("The bridge is out", manager.dialogueText.text);
         Assert.True(zark.MovingLock);
 
+        Press(KeyCode.Z); // mid-line: the whole last line, and the dialogue stays open
+        Engine.Frames(6);
+        Assert.Equal("The bridge is out", manager.dialogueText.text);
+        Assert.True(manager.animator.GetBool("IsOpen"));
+        Assert.True(zark.MovingLock);
+
         Press(KeyCode.Z);
         Engine.Frames(3);
-        Assert.Equal("The bridge is out", manager.dialogueText.text);
         Assert.False(manager.animator.GetBool("IsOpen"));
         Assert.False(zark.MovingLock);
         Assert.False(manager.DialogueInterface.activeSelf);
