@@ -190,6 +190,7 @@ public class LevelGenerator : MonoBehaviour
             }
             // Counts saved floors, separate from the CurrentFloor slot used above.
             GlobalMap.MapInfGlobalIndex++;
+            GlobalMap.IsGenerated = true;
             EndCreation = false;
         }
     }

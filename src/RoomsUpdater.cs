@@ -17,6 +17,10 @@ public class RoomsUpdater : MonoBehaviour
         PosUdj=100;
         // Needs an object tagged Player at Start, otherwise this line throws.
         target = GameObject.FindGameObjectWithTag("Player").transform;
+        // A newly loaded level holds none of the stored rooms, so they all count as not spawned.
+        for(int i =0; i<GlobalMap.MapInfGlobalIndex; i++){
+            foreach(RoomInfo room in GlobalMap.MapInfGlobal[i]) room.IsExist = false;
+        }
 
     }
 
