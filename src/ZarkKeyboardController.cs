@@ -49,6 +49,11 @@ public class ZarkKeyboardController : MonoBehaviour
                 Zark.Jump();
             }
 
+            if (Input.GetKeyDown(KeyCode.LeftShift))
+            {
+                Zark.TeleJump();
+            }
+
             if (Input.GetButtonDown("Fire"))
             {
                 Zark.ShotAttack();

@@ -18,11 +18,16 @@ public class ZarkTests : World
         Engine.Hold(KeyCode.A);
         Engine.Frame();
         Assert.Equal(-1f, hero.localScale.x);
-        float x = hero.position.x;
-        zark.TeleJump(); // A alone: two thirds of TeleLenght 5 to the left
-        Engine.Hold();
-        Engine.Frames(30);
-        Assert.Equal(x - 10f / 3, hero.position.x, 2);
+        Press(KeyCode.LeftShift); // no direction: no dash
+        for (int dash = 0; dash < 3; dash++) // AddTeleportCount 2 dashes, then none until he lands from a jump
+        {
+            float x = hero.position.x;
+            Engine.Hold(KeyCode.A, KeyCode.LeftShift); // A alone: two thirds of TeleLenght 5 to the left
+            Engine.Frame();
+            Engine.Hold();
+            Engine.Frames(30);
+            Assert.Equal(dash < 2 ? x - 10f / 3 : x, hero.position.x, 2);
+        }
 
         Engine.Hold(KeyCode.D);
         Engine.Frames(60);

@@ -318,7 +318,7 @@ namespace UnityEngine
         public static void LogError(object message) => Console.Error.WriteLine(message);
     }
 
-    public enum KeyCode { None, A, C, D, E, Q, S, W, X, Z, Space, Escape, UpArrow, DownArrow, LeftArrow, RightArrow }
+    public enum KeyCode { None, A, C, D, E, Q, S, W, X, Z, Space, Escape, LeftShift, UpArrow, DownArrow, LeftArrow, RightArrow }
 
     /// <summary>Keys the host holds in a frame; axes and buttons as the engine's defaults, with Fire on C.</summary>
     public static class Input
