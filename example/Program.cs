@@ -1,7 +1,9 @@
 using System;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
+using UnityEngine.UI;
 
 /// <summary>
 /// Starts at the main menu and reads commands: "keys D Space 30" holds keys for 30 frames,
@@ -39,6 +41,7 @@ public static class Program
                 Engine.Frames(int.Parse(words[1]));
                 break;
             case "click":
+                Engine.Frame();
                 Click(words[1], words[2], words.Length > 3 ? float.Parse(words[3], CultureInfo.InvariantCulture) : (float?)null);
                 Engine.Frame();
                 break;
@@ -54,7 +57,8 @@ public static class Program
         GameObject target = GameObject.Find(objectName);
         Component owner = target?.GetComponents<Component>().FirstOrDefault(c => c.GetType().GetMethod(handler) != null);
         if (owner == null) { Console.WriteLine($"no {handler} on a shown {objectName}"); return; }
-        owner.GetType().GetMethod(handler).Invoke(owner, value.HasValue ? new object[] { value.Value } : null);
+        try { owner.GetType().GetMethod(handler).Invoke(owner, value.HasValue ? new object[] { value.Value } : null); }
+        catch (TargetInvocationException e) { Debug.LogError($"{owner.GetType().Name}.{handler}: {e.InnerException}"); }
     }
 
     public static string Status()
@@ -63,7 +67,15 @@ public static class Program
         Zark zark = hero?.GetComponent<Zark>();
         string heroText = zark == null ? "hero hidden" : FormattableString.Invariant(
             $"hero {hero.transform.position.x:0.00},{hero.transform.position.y:0.00} lives {zark.Lives}/{zark.maxlives} health {zark.Health:0}");
-        string menus = string.Join(",", Menus.Where(m => GameObject.Find(m) != null));
+        string menus = string.Join(",", Menus.Select(GameObject.Find).Where(m => m != null).Select(Shown));
         return $"scene {Application.loadedLevel} | {heroText} | menus {(menus == "" ? "-" : menus)}";
+    }
+
+    /// <summary>A shown menu's name, with the texts shown in it: "LoadMenu(2, Save file doesn't exist)".</summary>
+    static string Shown(GameObject menu)
+    {
+        string[] texts = Enumerable.Range(0, menu.transform.childCount).Select(i => menu.transform.GetChild(i).GetComponent<Text>())
+            .Where(t => t != null && t.gameObject.activeSelf && t.text != "").Select(t => t.text).ToArray();
+        return texts.Length == 0 ? menu.name : $"{menu.name}({string.Join(", ", texts)})";
     }
 }

@@ -60,8 +60,7 @@ public class GameFlowTests : World
         File.WriteAllBytes(Path.Combine(Saves, "Saves", "save1.sv"), new byte[] { 1, 2, 3, 4 });
         Program.Run("click LoadMenu RightButton");
         Program.Run("click LoadMenu Load");
-        Assert.Equal("1", load.N.text);
-        Assert.Equal("Your save file is corrupted or outdated", load.Info.text);
+        Assert.EndsWith("menus LoadMenu(1, Your save file is corrupted or outdated)", Program.Status());
 
         var save = new SaveDataSourse.SaveStat
         {
@@ -107,8 +106,8 @@ public class GameFlowTests : World
         Assert.Equal(0.01f, Time.timeScale);
         Assert.NotNull(GameObject.Find("SaveMenu"));
 
-        Program.Run("wait 1");
-        Program.Run("click SaveMenu Save");
+        Program.Run("click SaveMenu Save"); // the click's frame starts the menu just shown
+        Assert.EndsWith("menus SaveMenu(0)", Program.Status());
         Assert.True(File.Exists(Path.Combine(Saves, "Saves", "save0.sv")));
         Program.Run("click SaveMenu XButton");
         Assert.Equal(1f, Time.timeScale);
@@ -122,6 +121,12 @@ public class GameFlowTests : World
         Program.Run("keys Escape 1");
         Assert.Equal(0.01f, Time.timeScale);
         Assert.NotNull(GameObject.Find("PauseMenu"));
+        var errors = new StringWriter();
+        TextWriter console = Console.Error;
+        Console.SetError(errors);
+        try { Program.Run("click PauseMenu Settings"); } // it has no settings panel: the handler throws
+        finally { Console.SetError(console); }
+        Assert.Contains("PauseMenu.Settings: System.NullReferenceException", errors.ToString());
         Program.Run("wait 15");
         Program.Run("keys Escape 1");
         Assert.Equal(1f, Time.timeScale);
