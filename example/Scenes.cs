@@ -38,17 +38,23 @@ public static class Scenes
     static void MainMenu()
     {
         Make("LoaderHelper", 0, 0).AddComponent<LoaderHelper>();
-        GameObject settings = Make("Settings", 0, 0), loadMenu = Make("LoadMenu", 0, 0);
-        settings.SetActive(false);
+        GameObject loadMenu = Make("LoadMenu", 0, 0);
         loadMenu.SetActive(false);
         loadMenu.AddComponent<LoadMenu>().With("N", Label("SlotNumber", loadMenu.transform)).With("Info", Label("Info", loadMenu.transform))
             .With("Accept", Clip("Accept")).With("Decline", Clip("Decline")).With("AudSour", loadMenu.AddComponent<AudioSource>());
         GameObject menu = Make("Menu", 0, 0);
-        menu.AddComponent<Menu>().With("settings", settings).With("loadmenu", loadMenu)
-            .With("sliderMaster", Make("Master", 0, 0, settings.transform).AddComponent<Slider>())
-            .With("sliderMusic", Make("Music", 0, 0, settings.transform).AddComponent<Slider>())
-            .With("sliderSound", Make("Sound", 0, 0, settings.transform).AddComponent<Slider>())
+        menu.AddComponent<Menu>().WithSettings(null).With("loadmenu", loadMenu)
             .With("Accept", Clip("Accept")).With("Decline", Clip("Decline")).With("AudSour", menu.AddComponent<AudioSource>());
+    }
+
+    /// <summary>A menu's hidden Settings panel under the parent, holding the three sliders, joined to the menu's fields.</summary>
+    static T WithSettings<T>(this T menu, Transform parent) where T : Menu
+    {
+        GameObject settings = Make("Settings", 0, 0, parent);
+        settings.SetActive(false);
+        return menu.With("settings", settings).With("sliderMaster", Make("Master", 0, 0, settings.transform).AddComponent<Slider>())
+            .With("sliderMusic", Make("Music", 0, 0, settings.transform).AddComponent<Slider>())
+            .With("sliderSound", Make("Sound", 0, 0, settings.transform).AddComponent<Slider>());
     }
 
     /// <summary>LivesBar and LivesBarEmpty with ten hearts each, as a hero's Start looks them up.</summary>
@@ -115,10 +121,11 @@ public static class Scenes
         camera.AddComponent<Camera>();
         camera.AddComponent<CameraFollowScript>();
         zark.With("CameraFollow", camera.GetComponent<CameraFollowScript>());
-        GameObject.Find("DeadMenu").AddComponent<DeadMenu>().With("player", hero).With("AudSour", hud.AddComponent<AudioSource>());
+        GameObject dead = GameObject.Find("DeadMenu");
+        dead.AddComponent<DeadMenu>().WithSettings(dead.transform).With("player", hero).With("AudSour", hud.AddComponent<AudioSource>());
         GameObject pause = Make("PauseMenu", 0, 0, hud.transform);
         pause.SetActive(false);
-        pause.AddComponent<PauseMenu>().With("player", hero).With("AudSour", hud.GetComponent<AudioSource>());
+        pause.AddComponent<PauseMenu>().WithSettings(pause.transform).With("player", hero).With("AudSour", hud.GetComponent<AudioSource>());
         GameObject controls = Make("Controls", 0, 0);
         controls.AddComponent<PassiveKeyboardController>().With("pauseMenu", pause);
         GameObject sl = Make("SLManager", 0, 0), saveMenu = Make("SaveMenu", 0, 0, sl.transform);

@@ -117,16 +117,24 @@ public class GameFlowTests : World
     [Fact]
     public void EscapePausesAndResumes()
     {
-        NewGame();
-        Program.Run("keys Escape 1");
-        Assert.Equal(0.01f, Time.timeScale);
-        Assert.NotNull(GameObject.Find("PauseMenu"));
         var errors = new StringWriter();
         TextWriter console = Console.Error;
         Console.SetError(errors);
-        try { Program.Run("click PauseMenu Settings"); } // it has no settings panel: the handler throws
+        try
+        {
+            NewGame();
+            Program.Run("keys Escape 1");
+            Assert.Equal(0.01f, Time.timeScale);
+            Assert.NotNull(GameObject.Find("PauseMenu"));
+            Program.Run("click PauseMenu Settings");
+            Assert.EndsWith("menus Settings,PauseMenu", Program.Status());
+            Program.Run("click PauseMenu SetMaster 0.3");
+            Assert.Equal(0.3f, Global.mastervolume);
+            Program.Run("click PauseMenu Cancel");
+            Assert.Null(GameObject.Find("Settings"));
+        }
         finally { Console.SetError(console); }
-        Assert.Contains("PauseMenu.Settings: System.NullReferenceException", errors.ToString());
+        Assert.Equal("", errors.ToString());
         Program.Run("wait 15");
         Program.Run("keys Escape 1");
         Assert.Equal(1f, Time.timeScale);
