@@ -127,6 +127,10 @@ public class Boss0 : MonoBehaviour
             {
                 _rigidbody.velocity = new Vector2( WalkSpeed, _rigidbody.velocity.y );
             }
+            else
+            {
+                _rigidbody.velocity = new Vector2( 0, _rigidbody.velocity.y );
+            }
         }
 
         // A walk never overrides a charge in progress.
@@ -162,6 +166,10 @@ public class Boss0 : MonoBehaviour
             if ( IsCornerGrounded == true )
             {
                 _rigidbody.velocity = new Vector2( WalkSpeed * -1, _rigidbody.velocity.y );
+            }
+            else
+            {
+                _rigidbody.velocity = new Vector2( 0, _rigidbody.velocity.y );
             }
         }
         if ( _moveStateEnemy != MoveState.Attack )

@@ -37,7 +37,8 @@ public class BossDamageReceiver : MonoBehaviour
 
     public void Receive(int dmg)
     {
-        if (Global.BossRoom)
+        // A hit after the one that emptied the lives comes before the deferred Destroy; it is ignored.
+        if (Global.BossRoom && Lives > 0)
         {
             // Damage outside a boss room is ignored entirely.
             Lives = Lives - dmg;
@@ -45,7 +46,7 @@ public class BossDamageReceiver : MonoBehaviour
             livesbarbossempty.Refresh();
             if (Lives <= 0)
             {
-                // Die runs once because the object is destroyed at the end of it.
+                // Die runs once: the object is destroyed at the end of the frame and later hits skip this block.
                 Die();
             }
             else

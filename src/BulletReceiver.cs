@@ -40,6 +40,8 @@ public class BulletReceiver : MonoBehaviour
 
     public void Receive(int dmg)
     {
+        // Once activated, the switch ignores hits until it resets.
+        if (FullActivation) return;
         // Each hit takes one life whatever dmg is.
         Lives = Lives - 1;
         ImageChanger();

@@ -31,6 +31,8 @@ public class DamageReceiver : MonoBehaviour
 
     public void Receive(int dmg)
     {
+        // A hit after the one that emptied the lives comes before the deferred Destroy; it is ignored.
+        if (Lives <= 0) return;
         Lives = Lives - dmg;
         if (Lives <= 0)
         {
@@ -59,7 +61,7 @@ public class DamageReceiver : MonoBehaviour
             GameObject DeathObj = Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis (ang, Vector3.forward));
         }
 
-        // Destroyed right after, so Die runs only once per object.
+        // Destroyed at the end of the frame; Receive skips Die for later hits in that frame.
         Destroy(gameObject);
     }
 }

@@ -13,11 +13,12 @@ public class DeadMenu : Menu
     {
         try {
             // A dead hero is inactive and not found, so the catch path re-toggles the object and
-            // respawns with false. The Zark hero is respawned where the Player one is not found.
+            // respawns with false; a destroyed one throws here and is left alone there. The Zark
+            // hero is respawned where the Player one is not found.
             x = player.transform.position.x;
                 try { Player.Respawn0(true); } catch { Zark.Respawn0(true); }
         } catch { 
-                player.SetActive(!player.activeSelf);
+                if (player != null) player.SetActive(!player.activeSelf);
                 try { Player.Respawn0(false); } catch { Zark.Respawn0(false); }
         }
         
@@ -31,7 +32,7 @@ public class DeadMenu : Menu
         catch {
             DDOL.LoadLVL0(Global.location);
         }
-        player.transform.position = new Vector3(0, 0, player.transform.position.z);
+        if (player != null) player.transform.position = new Vector3(0, 0, player.transform.position.z);
     }
     public void ExitInMainMenu()
     {

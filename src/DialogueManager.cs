@@ -27,6 +27,8 @@ public class DialogueManager : MonoBehaviour
         animator.SetBool("IsOpen", true);
         nameText.text = dialogue.name;
         sentences.Clear();
+        // A line still being typed belongs to the old dialogue, so the new one starts afresh.
+        IsSentenceFinished = true;
         foreach(string sentense in dialogue.sentences)
         {
             sentences.Enqueue(sentense);

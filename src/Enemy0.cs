@@ -62,11 +62,14 @@ public class Enemy0 : MonoBehaviour
         }
         else //иначе
         {
-            // Off a platform at an edge, velocity is left as it was, so any earlier speed still
-            // applies.
+            // Off a platform at an edge, the enemy stops.
             if (IsCornerGrounded)  //Если впереди есть земля
             {
                 _rigidbody.velocity = new Vector2(WalkSpeed, _rigidbody.velocity.y); //То на бег
+            }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y); //Иначе стоп у края
             }
         }
         // A walk never overrides the attack state.
@@ -97,6 +100,10 @@ public class Enemy0 : MonoBehaviour
             if (IsCornerGrounded)  //Если впереди есть земля
             {
                 _rigidbody.velocity = new Vector2(WalkSpeed * -1, _rigidbody.velocity.y); //То на бег
+            }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y); //Иначе стоп у края
             }
         }	
         if (_moveStateEnemy != MoveState.Attack) { _moveStateEnemy = MoveState.Walk; }

@@ -80,6 +80,10 @@ public class Enemy0_Old : MonoBehaviour
             {
                 _rigidbody.velocity = new Vector2(WalkSpeed, _rigidbody.velocity.y);
             }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
+            }
         
 
         // Walking never clears Attack; only leaving player range resets the state.
@@ -113,6 +117,10 @@ public class Enemy0_Old : MonoBehaviour
             else if (IsCornerGrounded)
             {
                 _rigidbody.velocity = new Vector2(WalkSpeed*(-1f), _rigidbody.velocity.y);
+            }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
             }
         
 

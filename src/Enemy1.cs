@@ -80,6 +80,10 @@ public class Enemy1 : MonoBehaviour
                 _animatorController.Play("Enemy_1_Walk");
                 _rigidbody.velocity = new Vector2(WalkSpeed, _rigidbody.velocity.y);
             }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
+            }
         
 
         // Reached even when no floor lies ahead, so the state becomes Walk although the enemy did
@@ -120,6 +124,10 @@ public class Enemy1 : MonoBehaviour
                 _walkTime = _walkCooldown;
                 _animatorController.Play("Enemy_1_Walk");
                 _rigidbody.velocity = new Vector2(WalkSpeed*(-1f), _rigidbody.velocity.y);
+            }
+            else
+            {
+                _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
             }
         
 

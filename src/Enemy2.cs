@@ -120,6 +120,11 @@ public class Enemy2 : MonoBehaviour
             _rigidbody.velocity = new Vector2(WalkSpeed,
                 _rigidbody.velocity.y);
         }
+        else
+        {
+            // No floor ahead on static ground: the enemy stops at the edge.
+            _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
+        }
 
 
         if (_moveStateEnemy != MoveState.Attack)
@@ -165,6 +170,10 @@ public class Enemy2 : MonoBehaviour
             _animatorController.Play("Enemy_2_WalkWhenSeeAPlayer");
             _rigidbody.velocity = new Vector2(WalkSpeed * -1f,
                 _rigidbody.velocity.y);
+        }
+        else
+        {
+            _rigidbody.velocity = new Vector2(0, _rigidbody.velocity.y);
         }
 
         if (_moveStateEnemy != MoveState.Attack)

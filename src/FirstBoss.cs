@@ -183,12 +183,16 @@ public class FirstBoss : MonoBehaviour
             {
                 c.Active = false;
             }
+            // The presses switch on again from the first one when the hero comes back.
+            N_Spike = 0;
 
             Global.BossRoom = false;
             Global.CameraType = CamMode;
             if (BackChange == true)
             {
                 N = 0;
+                // Stays false only once every background is back to its stored size.
+                BackChange = false;
                 foreach (GameObject gambo in Background)
                 {
                     // Shrinks by 1 unit per second until the x scale falls below its stored size,
@@ -198,7 +202,10 @@ public class FirstBoss : MonoBehaviour
                     if (gambo.transform.localScale.x < BackXSize[N])
                     {
                         gambo.transform.localScale = new Vector3(BackXSize[N], BackYSize[N], gambo.transform.localScale.z);
-                        BackChange = false;
+                    }
+                    else
+                    {
+                        BackChange = true;
                     }
 
                     N++;

@@ -50,16 +50,19 @@ public class LevelGeneratorOld : MonoBehaviour
                 // The used marker is destroyed so that the new room's own "Out" becomes the next
                 // anchor.
                 Destroy(Out);
+                // Once every challenge prefab is placed, the list is cleared so that they may repeat.
+                if (i == N.Length) i = 0;
                 int rnd = Random.Range(0, BlocksWithChallenge.Length);
                 // N holds the challenge indices already placed. On a repeat the index is rerolled
-                // and j = -1 restarts the scan at 0, so no challenge prefab appears twice.
+                // and j = -1 restarts the scan at 0, so no challenge prefab appears twice until all
+                // of them are placed.
                 for(int j = 0; j < i; j++){
                     if(N[j] == rnd){
                         rnd = Random.Range(0, BlocksWithChallenge.Length);
                         j = -1;
                     }
                 }
-                // N has one slot per challenge prefab, so i can reach at most
+                // N has one slot per challenge prefab, so i is cleared above before it passes
                 // BlocksWithChallenge.Length.
                 N[i] = rnd;
                 i++;

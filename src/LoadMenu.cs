@@ -57,6 +57,7 @@ public class LoadMenu : SaveDataSourse
             Debug.Log(N_Save);
             FileStream file = new FileStream(Application.dataPath + "/Saves/save" + N_Save + ".sv", FileMode.Open);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveBinder(typeof(SaveStat), typeof(List<RoomInfo>), typeof(RoomInfo));
             try
             {
                 SaveStat saveStat = (SaveStat)formatter.Deserialize(file);

@@ -32,6 +32,7 @@ public class Menu : MonoBehaviour
         {
             FileStream file = new FileStream(Application.dataPath + "/Saves/settings.sv", FileMode.Open);
             BinaryFormatter formatter = new BinaryFormatter();
+            formatter.Binder = new SaveBinder(typeof(SaveSett));
             try
             {
                 SaveSett saveSett = (SaveSett)formatter.Deserialize(file);

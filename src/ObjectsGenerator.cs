@@ -32,7 +32,7 @@ public class ObjectsGenerator : MonoBehaviour
         {
             if (TimerL <= 0)
             {
-                float r = Random.Range(10, 100)/50 - 1f;
+                float r = Random.Range(10, 100)/50f - 1f;
                 if (N != NButton-1)
                 {
                     int i = Random.Range(0, Objects.Length);

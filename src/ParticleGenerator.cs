@@ -21,7 +21,7 @@ public class ParticleGenerator : MonoBehaviour
     {
         if (TimerL <= 0)
         {
-            float i = Random.Range(10, 100)/50 - 1f;
+            float i = Random.Range(10, 100)/50f - 1f;
             if (!r)
             {
                 GameObject obj = Instantiate(Particle0, new Vector3(transform.position.x + i, transform.position.y, transform.position.z), Quaternion.identity);

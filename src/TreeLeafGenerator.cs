@@ -18,11 +18,10 @@ public class TreeLeafGenerator : MonoBehaviour {
 	void Update () {
         if (TimerL <= 0)
         {
-            // Integer division: Random.Range(10, 100) gives 10..99, divided by 50 gives 0 or 1, so
-            // vel is only -1 or 0.
-            float vel = Random.Range(10, 100) / 50 - 1;
+            // Random.Range(10, 100) gives 10..99, so vel is spread over -0.8..0.98.
+            float vel = Random.Range(10, 100) / 50f - 1;
             GameObject LeafIns = Instantiate(Leaf, new Vector3(transform.position.x + vel, transform.position.y + 3.5f + vel, transform.position.z), Quaternion.identity) as GameObject;
-            // Next spawn after 4 seconds when vel is -1, or 3 when vel is 0.
+            // Next spawn after 2.02 to 3.8 seconds, the longer the lower vel is.
             TimerL = 3.0f - vel;
         }
         else

@@ -229,7 +229,7 @@ public class Zark : MonoBehaviour
 
         // Air jumps run until JumpCount reaches AddJumpCount; a counter already past it would
         // never match again.
-        if (!IsGrounded && jump && JumpCount != AddJumpCount)
+        if (!MovingLock && !IsGrounded && jump && JumpCount != AddJumpCount)
         {
             jump = false;
             JumpCount++;

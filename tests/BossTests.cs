@@ -51,8 +51,12 @@ public class BossTests : World
         Assert.False(gate.activeSelf);
         Assert.True(Global.BossRoom);
         Assert.True(Global.BW);
+        Shoot(bullet, target); // no hit counts until it resets
+        Assert.False(gate.activeSelf);
+        Assert.Equal(0, receiver.Lives);
+        Assert.Same(sprites[5], look.sprite);
 
-        Engine.Frames(260);
+        Engine.Frames(258);
         Assert.True(gate.activeSelf);
         Assert.Equal(1, receiver.Lives);
     }
@@ -106,7 +110,7 @@ public class BossTests : World
     }
 
     [Fact]
-    public void FirstBossRoomStartsPressesFourSecondsApartAndStopsWhenTheHeroWalksOut()
+    public void FirstBossRoomStartsPressesFourSecondsApartStopsWhenTheHeroWalksOutAndStartsAgainWhenHeReturns()
     {
         GameObject hero = OldHero(0, 1).gameObject;
         Ground(-10, 0, 40);
@@ -115,9 +119,12 @@ public class BossTests : World
         Camera view = camera.AddComponent<Camera>();
         camera.AddComponent<CameraFollowScript>();
         SpikePress first = Press(6), second = Press(8);
+        GameObject near = Make("Near"), far = Make("Far");
+        far.transform.localScale = new Vector3(3, 3, 1);
         GameObject room = Make("FirstBoss", 0, 3);
         Scenes.Box(room, 20, 8, true);
-        room.AddComponent<FirstBoss>().With("MainCamera", camera).With("Target2", Make("Target2")).With("SpikePresss", new[] { first, second });
+        room.AddComponent<FirstBoss>().With("MainCamera", camera).With("Target2", Make("Target2")).With("SpikePresss", new[] { first, second })
+            .With("Background", new[] { near, far });
 
         Engine.Frames(150);
         Assert.True(first.Active);
@@ -132,6 +139,16 @@ public class BossTests : World
         Assert.False(first.Active || second.Active || Global.BossRoom);
         Assert.Equal(2, Global.CameraType);
         Assert.Equal(5f, view.orthographicSize);
+        Engine.Hold();
+        Engine.Frames(150); // every background shrinks back to its own size
+        Assert.Equal(1f, near.transform.localScale.x);
+        Assert.Equal(3f, far.transform.localScale.x);
+
+        Engine.Hold(KeyCode.A); // back in, the presses start again
+        Engine.Frames(110);
+        Engine.Hold();
+        Engine.Frames(200);
+        Assert.True(first.Active && Global.BossRoom);
     }
 
     [Fact]

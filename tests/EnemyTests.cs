@@ -80,6 +80,18 @@ public class EnemyTests : World
     }
 
     [Fact]
+    public void Enemy2WalkingOnGroundStopsAtItsEdge()
+    {
+        Ground(-20, 0, 22);
+        GameObject enemy = Body("Enemy2", 0);
+        enemy.AddComponent<Enemy2>().With("GroundCornerChecks", Check(enemy, 0.8f, -1)).With("whatIsGround", 1 << Scenes.Ground)
+            .With("IsWalking", true).With("TimerW", 3f).With("ost", 2);
+        Engine.Frames(50);
+        Assert.InRange(enemy.transform.position.x, 1.2f, 1.6f);
+        Assert.Equal(1f, enemy.transform.position.y, 2);
+    }
+
+    [Fact]
     public void EnemyEyeTurnsToTheHeroAndFiresEveryThreeSecondsWhenItsRaySeesHim()
     {
         Ground(-10, 0, 20);

@@ -74,6 +74,21 @@ public class LevelTests : World
     }
 
     [Fact]
+    public void LevelGeneratorOldRepeatsItsOnlyChallengeRoomInsteadOfHanging()
+    {
+        Make("Start", 0, 0, null, "Out");
+        Make("LevelGenerator").AddComponent<LevelGeneratorOld>()
+            .With("BlocksWithChallenge", new[] { OldRoom("Cave", 10, "In", false) })
+            .With("BlocksForConnect", new[] { OldRoom("Passage", 5, "In", false) })
+            .With("BossBlocks", new[] { OldRoom("BossRoom", 30, "Untagged", false) })
+            .With("AugmentationBlocks", new[] { OldRoom("Shrine", 7, "Untagged", false) });
+
+        Assert.True(System.Threading.Tasks.Task.Run(() => Engine.Frames(10)).Wait(5000));
+        Assert.Equal(2, GameObject.FindGameObjectsWithTag("In").Count(room => room.name == "Cave(Clone)"));
+        Assert.NotNull(GameObject.Find("Shrine(Clone)"));
+    }
+
+    [Fact]
     public void RoomsNearTheHeroAreSpawnedAndFarOnesRemoved()
     {
         GameObject hero = Make("Zark", 0, 1, null, "Player");
