@@ -57,9 +57,8 @@ public class EnemyEye : MonoBehaviour
 
         // Поворот морды:
         Vector3 diff = target.transform.position - transform.position;
-        // 57.29578 converts radians to degrees; adding 90 turns the sprite, drawn facing down,
-        // toward the player.
-        ang = Mathf.Atan2(diff.y, diff.x) * 57.29578f + 90;
+        // Adding 90 turns the sprite, drawn facing down, toward the player.
+        ang = Mathf.Atan2(diff.y, diff.x) * Mathf.Rad2Deg + 90;
         transform.rotation = Quaternion.AngleAxis(ang, Vector3.forward);
 
         // Выстрелы
