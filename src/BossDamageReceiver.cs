@@ -66,7 +66,7 @@ public class BossDamageReceiver : MonoBehaviour
 
         if (Death != null)
         {
-            GameObject DeathObj = Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
+            Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
         }
 
         

@@ -40,8 +40,7 @@ public class DDOL : MonoBehaviour
     public static void LoadLVL0(int lvl)
     {
         // Needs a scene object named exactly DDOL with this component.
-        DDOL tmp = GameObject.Find("DDOL").GetComponent<DDOL>();
-        tmp.LoadLVL(lvl);
+        GameObject.Find("DDOL").GetComponent<DDOL>().LoadLVL(lvl);
     }
     void LoadPosition()
     {
@@ -55,7 +54,6 @@ public class DDOL : MonoBehaviour
     }
     public static void LoadPosition0()
     {
-        DDOL tmp = GameObject.Find("DDOL").GetComponent<DDOL>();
-        tmp.LoadPosition();
+        GameObject.Find("DDOL").GetComponent<DDOL>().LoadPosition();
     }
 }

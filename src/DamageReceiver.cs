@@ -58,7 +58,7 @@ public class DamageReceiver : MonoBehaviour
 
         if (Death != null)
         {
-            GameObject DeathObj = Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis (ang, Vector3.forward));
+            Instantiate(Death, new Vector3(transform.position.x, transform.position.y, transform.position.z), Quaternion.AngleAxis (ang, Vector3.forward));
         }
 
         // Destroyed at the end of the frame; Receive skips Die for later hits in that frame.

@@ -73,8 +73,7 @@ public class DialogueManager : MonoBehaviour
     }
     public static void DialogueInterfaceActivate() {
         // Needs an object named DialogueManager in the scene.
-        DialogueManager tmp= GameObject.Find("DialogueManager").GetComponent<DialogueManager>();
-        tmp.DialogueInterfaceActivate0();
+        GameObject.Find("DialogueManager").GetComponent<DialogueManager>().DialogueInterfaceActivate0();
     }
     public void DialogueInterfaceActivate0() { 
         DialogueInterface.SetActive(!DialogueInterface.activeSelf);

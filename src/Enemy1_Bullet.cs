@@ -59,8 +59,7 @@ public class Enemy1_Bullet : MonoBehaviour
             }
         }else{
             TimerS -= Time.deltaTime;
-            float rotZ = 90f;
-            transform.rotation = Quaternion.AngleAxis(rotZ, Vector3.forward);
+            transform.rotation = Quaternion.AngleAxis(90f, Vector3.forward);
             _rigidbody.velocity = new Vector2(0, MovingSpeed/2f);
             Instantiate(Bullet_Particle, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z), Quaternion.identity);
             // Switching phase here gives 5 s of homing after the 1 s rise, so both paths last 6 s

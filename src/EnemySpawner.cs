@@ -5,7 +5,6 @@ public class EnemySpawner : MonoBehaviour
     [SerializeField] GameObject[] Enemies;
     [SerializeField] bool EndCreation;
     [SerializeField] bool active = true;
-    GameObject EnemySpawnerZ;
     GameObject Out;
 
     float x, y, z;
@@ -22,14 +21,12 @@ public class EnemySpawner : MonoBehaviour
         {
             try
             {
-                EnemySpawnerZ = this.gameObject;
-
                 x = this.transform.position.x;
                 y = this.transform.position.y;
                 z = this.transform.position.z;
 
                 // Destroy is deferred until the frame ends, so the spawn below still runs.
-                Destroy(EnemySpawnerZ);
+                Destroy(gameObject);
                 // Max is exclusive; an empty list throws on indexing and is swallowed below.
                 int count = Random.Range(0, Enemies.Length);
                 GameObject enemy = Instantiate(Enemies[count], new Vector3(x, y, z), Quaternion.identity);

@@ -244,19 +244,19 @@ public class FirstBoss : MonoBehaviour
         lives--;
         livesbarboss.Refresh();
         livesbarbossempty.Refresh();
-        GameObject ins1 = Instantiate(Explosion, 
+        Instantiate(Explosion, 
             new Vector3(Eye.transform.position.x + 0.1f, Eye.transform.position.y, Eye.transform.position.z - 1), 
             Quaternion.identity);
-        GameObject ins2 = Instantiate(Explosion, 
+        Instantiate(Explosion, 
             new Vector3(Eye.transform.position.x - 1, Eye.transform.position.y + 0.7f, Eye.transform.position.z -1), 
             Quaternion.identity);
-        GameObject ins3 = Instantiate(Explosion, 
+        Instantiate(Explosion, 
             new Vector3(Eye.transform.position.x + 1, Eye.transform.position.y - 1, Eye.transform.position.z -1), 
             Quaternion.identity);
-        GameObject ins4 = Instantiate(Explosion, 
+        Instantiate(Explosion, 
             new Vector3(Eye.transform.position.x - 0.7f, Eye.transform.position.y - 1, Eye.transform.position.z -1), 
             Quaternion.identity);
-        GameObject ins5 = Instantiate(Explosion, 
+        Instantiate(Explosion, 
             new Vector3(Eye.transform.position.x + 1, Eye.transform.position.y + 1.5f, Eye.transform.position.z -1), 
             Quaternion.identity);
         foreach (Conveyor c in Conveyors)

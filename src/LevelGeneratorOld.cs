@@ -66,7 +66,7 @@ public class LevelGeneratorOld : MonoBehaviour
                 // BlocksWithChallenge.Length.
                 N[i] = rnd;
                 i++;
-                GameObject newBlock = Instantiate(BlocksWithChallenge[rnd], new Vector3(x,y,z), Quaternion.identity);
+                Instantiate(BlocksWithChallenge[rnd], new Vector3(x,y,z), Quaternion.identity);
             }
             else
             {
@@ -76,7 +76,7 @@ public class LevelGeneratorOld : MonoBehaviour
                 z = Out.transform.position.z;
                 Destroy(Out);
                 int rnd = Random.Range(0, BlocksForConnect.Length);
-                GameObject newBlock = Instantiate(BlocksForConnect[rnd], new Vector3(x,y,z), Quaternion.identity);
+                Instantiate(BlocksForConnect[rnd], new Vector3(x,y,z), Quaternion.identity);
             }
             ChallengeType = !ChallengeType;
             // FindGameObjectWithTag returns null when no spawner exists. The empty catch skips
@@ -89,7 +89,7 @@ public class LevelGeneratorOld : MonoBehaviour
                 z = EnemySpawner.transform.position.z;
                 Destroy(EnemySpawner);
                 int rnd = Random.Range(0, Enemies.Length);
-                GameObject newBlock = Instantiate(Enemies[rnd], new Vector3(x,y,z), Quaternion.identity);
+                Instantiate(Enemies[rnd], new Vector3(x,y,z), Quaternion.identity);
             }
             catch
             { }
@@ -102,7 +102,7 @@ public class LevelGeneratorOld : MonoBehaviour
             z = Out.transform.position.z;
             Destroy(Out);
             int rnd = Random.Range(0, BossBlocks.Length);
-            GameObject newBlock = Instantiate(BossBlocks[rnd], new Vector3(x,y,z), Quaternion.identity);
+            Instantiate(BossBlocks[rnd], new Vector3(x,y,z), Quaternion.identity);
             // The flag limits this to a single boss room once the room count reaches BlocksNumber.
             BossRoom = !BossRoom;
         }
@@ -114,7 +114,7 @@ public class LevelGeneratorOld : MonoBehaviour
             z = Out.transform.position.z;
             Destroy(Out);
             int rnd = Random.Range(0, AugmentationBlocks.Length);
-            GameObject newBlock = Instantiate(AugmentationBlocks[rnd], new Vector3(x,y,z), Quaternion.identity);
+            Instantiate(AugmentationBlocks[rnd], new Vector3(x,y,z), Quaternion.identity);
             AugmentationRoom = !AugmentationRoom;
         }
     }

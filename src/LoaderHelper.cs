@@ -20,8 +20,7 @@ public class LoaderHelper : MonoBehaviour
 
     public static void HelpLoad0(int lvl)
     {
-        LoaderHelper tester = GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>();
-        tester.HelpLoad(lvl);
+        GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>().HelpLoad(lvl);
     }
 
     void HelpLoad(int lvl)
@@ -37,8 +36,7 @@ public class LoaderHelper : MonoBehaviour
 
     public static void HelpDestroy0()
     {
-        LoaderHelper tester = GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>();
-        tester.HelpDestroy();
+        GameObject.Find("LoaderHelper").GetComponent<LoaderHelper>().HelpDestroy();
     }
 
     void HelpDestroy()

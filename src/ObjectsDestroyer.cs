@@ -7,8 +7,7 @@ public class ObjectsDestroyer : MonoBehaviour
 
     public static void DestroyGObjects0()
     {
-        ObjectsDestroyer tester = GameObject.Find("ObjectsDestroyer").GetComponent<ObjectsDestroyer>();
-        tester.DestroyGObjects();
+        GameObject.Find("ObjectsDestroyer").GetComponent<ObjectsDestroyer>().DestroyGObjects();
     }
 
     public void DestroyGObjects()

@@ -36,12 +36,12 @@ public class ObjectsGenerator : MonoBehaviour
                 if (N != NButton-1)
                 {
                     int i = Random.Range(0, Objects.Length);
-                    GameObject obj = Instantiate(Objects[i], new Vector3(transform.position.x + 0.1f, transform.position.y, transform.position.z + 0.01f), Quaternion.identity);
+                    Instantiate(Objects[i], new Vector3(transform.position.x + 0.1f, transform.position.y, transform.position.z + 0.01f), Quaternion.identity);
                     N++;
                 }
                 else
                 {
-                    GameObject obj = Instantiate(BossButton, new Vector3(transform.position.x + 0.1f, transform.position.y, transform.position.z + 0.01f), Quaternion.identity);
+                    Instantiate(BossButton, new Vector3(transform.position.x + 0.1f, transform.position.y, transform.position.z + 0.01f), Quaternion.identity);
                     N = 0;
                 }
                 
