@@ -132,20 +132,20 @@ public class FirstBoss : MonoBehaviour
                 N = 0;
                 // The stored sizes keep the largest scale seen; the start value of 0.1 is only a
                 // floor.
-                foreach (GameObject gambo in Background)
+                foreach (GameObject background in Background)
                 {
-                    if (BackXSize[N] < gambo.transform.localScale.x)
+                    if (BackXSize[N] < background.transform.localScale.x)
                     {
-                        BackXSize[N] = gambo.transform.localScale.x;
+                        BackXSize[N] = background.transform.localScale.x;
                     }
 
-                    if (BackYSize[N] < gambo.transform.localScale.y)
+                    if (BackYSize[N] < background.transform.localScale.y)
                     {
-                        BackYSize[N] = gambo.transform.localScale.y;
+                        BackYSize[N] = background.transform.localScale.y;
                     }
 
-                    gambo.transform.localScale = new Vector3(BackXSize[N] / SizeDifference, BackYSize[N] / SizeDifference,
-                        gambo.transform.localScale.z);
+                    background.transform.localScale = new Vector3(BackXSize[N] / SizeDifference, BackYSize[N] / SizeDifference,
+                        background.transform.localScale.z);
                     N++;
                 }
 
@@ -193,15 +193,15 @@ public class FirstBoss : MonoBehaviour
                 N = 0;
                 // Stays false only once every background is back to its stored size.
                 BackChange = false;
-                foreach (GameObject gambo in Background)
+                foreach (GameObject background in Background)
                 {
                     // Shrinks by 1 unit per second until the x scale falls below its stored size,
                     // then snaps to it.
-                    gambo.transform.localScale = new Vector3(gambo.transform.localScale.x - Time.deltaTime, gambo.transform.localScale.y - Time.deltaTime,
-                        gambo.transform.localScale.z);
-                    if (gambo.transform.localScale.x < BackXSize[N])
+                    background.transform.localScale = new Vector3(background.transform.localScale.x - Time.deltaTime, background.transform.localScale.y - Time.deltaTime,
+                        background.transform.localScale.z);
+                    if (background.transform.localScale.x < BackXSize[N])
                     {
-                        gambo.transform.localScale = new Vector3(BackXSize[N], BackYSize[N], gambo.transform.localScale.z);
+                        background.transform.localScale = new Vector3(BackXSize[N], BackYSize[N], background.transform.localScale.z);
                     }
                     else
                     {

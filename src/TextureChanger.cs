@@ -27,9 +27,9 @@ public class TextureChanger : MonoBehaviour {
             // frame.
             if (!BW)
             {
-                foreach (SpriteRenderer Spremderer in SR)
+                foreach (SpriteRenderer spriteRenderer in SR)
                 {
-                    Spremderer.sprite = SpriteChanger0[N];
+                    spriteRenderer.sprite = SpriteChanger0[N];
                     N++;
                 }
                 // N is reset so the next swap starts again at index 0.
@@ -41,9 +41,9 @@ public class TextureChanger : MonoBehaviour {
         {
             if (BW)
             {
-                foreach (SpriteRenderer Spremderer in SR)
+                foreach (SpriteRenderer spriteRenderer in SR)
                 {
-                    Spremderer.sprite = SpriteChanger1[N];
+                    spriteRenderer.sprite = SpriteChanger1[N];
                     N++;
                 }
                 N = 0;

@@ -386,13 +386,13 @@ public class Zark : MonoBehaviour
             {
                 // The Zark shot spawns at body height; its prefab must have Zark_Wave, while the
                 // Pone one needs Zark_Bullet.
-                GameObject Bullet3Ins = Instantiate(Wave0, new Vector3(ShotSpawn.transform.position.x, _transform.position.y, ShotSpawn.transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
-                Bullet3Ins.GetComponent<Zark_Wave>().MovingSpeed = Wave0MovingSpeed; Bullet3Ins.transform.localScale = new Vector3(Bullet3Ins.transform.localScale.x, Bullet3Ins.transform.localScale.y * ang2, Bullet3Ins.transform.localScale.z);
+                GameObject shot = Instantiate(Wave0, new Vector3(ShotSpawn.transform.position.x, _transform.position.y, ShotSpawn.transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
+                shot.GetComponent<Zark_Wave>().MovingSpeed = Wave0MovingSpeed; shot.transform.localScale = new Vector3(shot.transform.localScale.x, shot.transform.localScale.y * ang2, shot.transform.localScale.z);
             }
             else
             {
-                GameObject Bullet3Ins = Instantiate(Wave0, new Vector3(ShotSpawn.transform.position.x, ShotSpawn.transform.position.y, ShotSpawn.transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
-                Bullet3Ins.GetComponent<Zark_Bullet>().MovingSpeed = Wave0MovingSpeed; Bullet3Ins.transform.localScale = new Vector3(Bullet3Ins.transform.localScale.x, Bullet3Ins.transform.localScale.y * ang2, Bullet3Ins.transform.localScale.z);
+                GameObject shot = Instantiate(Wave0, new Vector3(ShotSpawn.transform.position.x, ShotSpawn.transform.position.y, ShotSpawn.transform.position.z), Quaternion.AngleAxis(ang, Vector3.forward));
+                shot.GetComponent<Zark_Bullet>().MovingSpeed = Wave0MovingSpeed; shot.transform.localScale = new Vector3(shot.transform.localScale.x, shot.transform.localScale.y * ang2, shot.transform.localScale.z);
             }
         }
     }

@@ -79,13 +79,13 @@ public class Zark_Bullet : MonoBehaviour
         // several check points.
         foreach (Transform check in AttackChecks)
         {
-            Collider2D[] attackChediareas = Physics2D.OverlapCircleAll(check.position, AttackRadius, whatIsEnemy);
-            for (int i = 0; i < attackChediareas.Length; i++)
+            Collider2D[] colliders = Physics2D.OverlapCircleAll(check.position, AttackRadius, whatIsEnemy);
+            for (int i = 0; i < colliders.Length; i++)
             {
-                if (attackChediareas[i].gameObject.CompareTag("Enemy"))
+                if (colliders[i].gameObject.CompareTag("Enemy"))
                 {
                     Debug.Log("ss");
-                    target = attackChediareas[i].gameObject;
+                    target = colliders[i].gameObject;
                     // N keeps the last object damaged, so a bullet that survives impact hits the
                     // same object only once, but can hit it again after touching another.
                     if (N != target)
@@ -117,10 +117,10 @@ public class Zark_Bullet : MonoBehaviour
                     }
                     return true;
                 }
-                if (attackChediareas[i].gameObject.CompareTag("BulletReceiver"))
+                if (colliders[i].gameObject.CompareTag("BulletReceiver"))
                 {
                     Debug.Log("ss");
-                    target = attackChediareas[i].gameObject;
+                    target = colliders[i].gameObject;
                     if (N != target)
                     {
                         try
