@@ -370,20 +370,19 @@ public class Boss0 : MonoBehaviour
     }
 
     /// <summary>
-    /// The parameter hides the AttackCollider field; this reacts to any trigger on this object that
-    /// the player enters.
+    /// Any trigger collider on this object reports the player, not only AttackCollider.
     /// </summary>
-    private void OnTriggerEnter2D( Collider2D AttackCollider )
+    private void OnTriggerEnter2D( Collider2D collider )
     {
-        if ( AttackCollider.gameObject == target )
+        if ( collider.gameObject == target )
         {
             IsPlayer = true;
         }
     }
 
-    private void OnTriggerExit2D( Collider2D AttackCollider )
+    private void OnTriggerExit2D( Collider2D collider )
     {
-        if ( AttackCollider.gameObject == target )
+        if ( collider.gameObject == target )
         {
             IsPlayer = false;
         }

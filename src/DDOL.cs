@@ -44,8 +44,8 @@ public class DDOL : MonoBehaviour
     }
     void LoadPosition()
     {
-        GameObject Player = GameObject.FindWithTag("Player");
-        Player.transform.position = new Vector3(Global.x, Global.y, Player.transform.position.z);
+        GameObject player = GameObject.FindWithTag("Player");
+        player.transform.position = new Vector3(Global.x, Global.y, player.transform.position.z);
         // The saved position is cleared after use so it is not applied again.
         Global.x = 0;
         Global.y = 0;

@@ -262,19 +262,18 @@ public class Enemy0 : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// The parameter hides the AttackCollider field, so any trigger collider on this object reports
-    /// the player.
+    /// Any trigger collider on this object reports the player, not only AttackCollider.
     /// </summary>
-    void OnTriggerEnter2D(Collider2D AttackCollider)
+    void OnTriggerEnter2D(Collider2D collider)
     {
-        if (AttackCollider.gameObject == target) //Если в триггер вошёл игрок
+        if (collider.gameObject == target) //Если в триггер вошёл игрок
         {
             IsPlayer = true;
         }
     }
-    void OnTriggerExit2D(Collider2D AttackCollider)
+    void OnTriggerExit2D(Collider2D collider)
     {
-        if (AttackCollider.gameObject == target)  //Если игрок вышел
+        if (collider.gameObject == target)  //Если игрок вышел
         {
             IsPlayer = false;
         }

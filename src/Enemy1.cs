@@ -297,9 +297,9 @@ public class Enemy1 : MonoBehaviour
         return false;
     }
 
-    void OnTriggerEnter2D(Collider2D AttackCollider)
+    void OnTriggerEnter2D(Collider2D collider)
     {
-        if(AttackCollider.gameObject == target)
+        if(collider.gameObject == target)
         {
             IsPlayer = true;
             // Entering the trigger restarts TimerA, so the first shot comes at least one second
@@ -308,9 +308,9 @@ public class Enemy1 : MonoBehaviour
         }
     }
 
-    void OnTriggerExit2D(Collider2D AttackCollider)
+    void OnTriggerExit2D(Collider2D collider)
     {
-        if(AttackCollider.gameObject == target)
+        if(collider.gameObject == target)
         {
             IsPlayer = false;
         }

@@ -379,20 +379,19 @@ public class Enemy2 : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// The parameter name shadows the AttackCollider field; the check uses the other collider that
-    /// entered.
+    /// Any trigger collider on this object reports the player, not only AttackCollider.
     /// </summary>
-    private void OnTriggerEnter2D(Collider2D AttackCollider)
+    private void OnTriggerEnter2D(Collider2D collider)
     {
-        if ((AttackCollider.gameObject == target))
+        if ((collider.gameObject == target))
         {
             IsPlayer = true;
             TimerA = 1;
         }
     }
-    private void OnTriggerExit2D(Collider2D AttackCollider)
+    private void OnTriggerExit2D(Collider2D collider)
     {
-        if ((AttackCollider.gameObject == target))
+        if ((collider.gameObject == target))
         {
             IsPlayer = false;
         }

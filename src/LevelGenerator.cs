@@ -78,9 +78,9 @@ public class LevelGenerator : MonoBehaviour
                                     {
                                         if (u == i-1)
                                         {
-                                            for (int y = 0; y < N.Length; y++)
+                                            for (int k = 0; k < N.Length; k++)
                                             {
-                                                N[y] = -1;
+                                                N[k] = -1;
                                             }
                                             i = 0;
                                         }

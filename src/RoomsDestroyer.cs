@@ -6,11 +6,11 @@ public class RoomsDestroyer : MonoBehaviour
     public int RoomFloor = -1;
     public int RoomIndex = -1;
     private float TimerD;
-    private float PosUdj;
+    private float Range;
     void Start()
     {
         TimerD = 0.5f;
-        PosUdj = 100;
+        Range = 100;
         target = GameObject.FindGameObjectWithTag("Player").transform;
     }
     void Update()
@@ -31,9 +31,9 @@ public class RoomsDestroyer : MonoBehaviour
         {
             if(target != null)
             {
-                // This is true outside a 200 × 200 square centred on the room, with PosUdj at 100
+                // This is true outside a 200 × 200 square centred on the room, with Range at 100
                 // on each side.
-                if(target.position.x < (gameObject.transform.position.x - PosUdj) || target.position.x > (gameObject.transform.position.x + PosUdj) || target.position.y < (gameObject.transform.position.y - PosUdj) || target.transform.position.y > (gameObject.transform.position.y + PosUdj))
+                if(target.position.x < (gameObject.transform.position.x - Range) || target.position.x > (gameObject.transform.position.x + Range) || target.position.y < (gameObject.transform.position.y - Range) || target.transform.position.y > (gameObject.transform.position.y + Range))
                 {
                     // TimerD is never reset, so the 0.5 s is counted across every stretch the
                     // player spends outside.

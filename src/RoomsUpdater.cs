@@ -8,13 +8,13 @@ public class RoomsUpdater : MonoBehaviour
 {
     //Objects roomz
     public Transform target;
-    private float PosUdj;
+    private float Range;
     [SerializeField] private Rooms[] Roomz;
     public bool active = true;
     // Start is called before the first frame update
     void Start()
     {
-        PosUdj=100;
+        Range=100;
         // Needs an object tagged Player at Start, otherwise this line throws.
         target = GameObject.FindGameObjectWithTag("Player").transform;
         // A newly loaded level holds none of the stored rooms, so they all count as not spawned.
@@ -32,9 +32,9 @@ public class RoomsUpdater : MonoBehaviour
             for(int i =0; i<GlobalMap.MapInfGlobalIndex; i++){
             for(int j=0; j<GlobalMap.MapInfGlobal[i].Count; j++){
                 if(!GlobalMap.MapInfGlobal[i][j].IsExist){
-                    // Strict bounds: a room spawns only when less than PosUdj away on both axes,
+                    // Strict bounds: a room spawns only when less than Range away on both axes,
                     // e.g. player x=0 accepts coordX=99 but not 100.
-                    if(GlobalMap.MapInfGlobal[i][j].coordX+PosUdj>target.position.x && GlobalMap.MapInfGlobal[i][j].coordX-PosUdj<target.position.x && GlobalMap.MapInfGlobal[i][j].coordY+PosUdj>target.position.y && GlobalMap.MapInfGlobal[i][j].coordY-PosUdj<target.position.y){
+                    if(GlobalMap.MapInfGlobal[i][j].coordX+Range>target.position.x && GlobalMap.MapInfGlobal[i][j].coordX-Range<target.position.x && GlobalMap.MapInfGlobal[i][j].coordY+Range>target.position.y && GlobalMap.MapInfGlobal[i][j].coordY-Range<target.position.y){
 
                         // Marked before spawning so the next frame skips it; a RoomType matching
                         // none of the four names is also marked but spawns nothing.

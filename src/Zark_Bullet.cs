@@ -23,7 +23,7 @@ public class Zark_Bullet : MonoBehaviour
     private LayerMask whatIsEnemy;
     public int Bullet_Damage = 1;
 
-    GameObject N;
+    GameObject LastTarget;
 
     private void Start()
     {
@@ -86,9 +86,9 @@ public class Zark_Bullet : MonoBehaviour
                 {
                     Debug.Log("ss");
                     target = colliders[i].gameObject;
-                    // N keeps the last object damaged, so a bullet that survives impact hits the
-                    // same object only once, but can hit it again after touching another.
-                    if (N != target)
+                    // LastTarget keeps the last object damaged, so a bullet that survives impact
+                    // hits the same object only once, but can hit it again after touching another.
+                    if (LastTarget != target)
                     {
                         try
                         {
@@ -107,7 +107,7 @@ public class Zark_Bullet : MonoBehaviour
                         {
                         }
                     
-                        N = target;
+                        LastTarget = target;
                         // Destroy takes effect at the end of the frame, so the method still
                         // returns true after it.
                         if (DestroyAfterDamage)
@@ -121,7 +121,7 @@ public class Zark_Bullet : MonoBehaviour
                 {
                     Debug.Log("ss");
                     target = colliders[i].gameObject;
-                    if (N != target)
+                    if (LastTarget != target)
                     {
                         try
                         {
@@ -130,7 +130,7 @@ public class Zark_Bullet : MonoBehaviour
                         catch
                         {
                         }
-                        N = target;
+                        LastTarget = target;
                         if (DestroyAfterDamage)
                         {
                             Destroy(gameObject);

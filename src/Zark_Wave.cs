@@ -17,7 +17,7 @@ public class Zark_Wave : MonoBehaviour
 
     public int Bullet_Damage = 1;
 
-    GameObject N;
+    GameObject LastTarget;
 
     private void Start()
     {
@@ -71,7 +71,7 @@ public class Zark_Wave : MonoBehaviour
             target = collider.gameObject;
             // Each object is damaged once per entry, and the same object is never damaged twice in
             // a row.
-            if(N != target)
+            if(LastTarget != target)
             {
                 try
                 {
@@ -90,7 +90,7 @@ public class Zark_Wave : MonoBehaviour
                 catch
                 {
                 }
-                N = target;
+                LastTarget = target;
                 if (DestroyAfterDamage)
                 {
                     Destroy(gameObject);
