@@ -6,7 +6,7 @@ using UnityEngine;
 public class DDOL : MonoBehaviour
 {
     [SerializeField] private GameObject[] GO;
-    int r = 2;
+    int FramesToLoad = 2;
     void Start()
     {
         foreach (var mGO in GO)
@@ -14,14 +14,15 @@ public class DDOL : MonoBehaviour
     }
     void Update()
     {
-        // r = 2 counts two Update frames before loading, then becomes -1 so the load runs once.
-        if (r > 0)
+        // FramesToLoad = 2 counts two Update frames before loading, then becomes -1 so the load
+        // runs once.
+        if (FramesToLoad > 0)
         {
-            r--;
+            FramesToLoad--;
         }
-        else if (r == 0) { 
+        else if (FramesToLoad == 0) { 
             LoadLVL(2);
-            r--;
+            FramesToLoad--;
         }
     }
     void LoadLVL(int lvl)
@@ -29,7 +30,7 @@ public class DDOL : MonoBehaviour
 
         Time.timeScale = 1;
         Application.LoadLevel(lvl);
-        r = -1;
+        FramesToLoad = -1;
         // A saved position is applied only when both coordinates are nonzero, so a saved x or y of
         // 0 is skipped.
         if (Global.x != 0 && Global.y != 0)

@@ -3,7 +3,7 @@ using UnityEngine.SceneManagement;
 
 public class LoaderHelper : MonoBehaviour
 {
-    int i;
+    int LevelToLoad;
     void Start()
     {
         DontDestroyOnLoad(gameObject);
@@ -11,10 +11,10 @@ public class LoaderHelper : MonoBehaviour
 
     void Update()
     {
-        if (i > 0 && Application.loadedLevel == 1)
+        if (LevelToLoad > 0 && Application.loadedLevel == 1)
         {
-            DDOL.LoadLVL0(i);
-            i = 0;
+            DDOL.LoadLVL0(LevelToLoad);
+            LevelToLoad = 0;
         }
     }
 
@@ -31,7 +31,7 @@ public class LoaderHelper : MonoBehaviour
         }
         catch {}
         Application.LoadLevel(1);
-        i = lvl;
+        LevelToLoad = lvl;
     }
 
     public static void HelpDestroy0()
